@@ -3,6 +3,8 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
+using ProtoCore.AST.AssociativeAST;
 
 namespace Dynamo.Graph.Nodes
 {
@@ -15,6 +17,9 @@ namespace Dynamo.Graph.Nodes
 
         public ObservableCollection<PortModel> InPorts { get; } = new ObservableCollection<PortModel>();
         public ObservableCollection<PortModel> OutPorts { get; } = new ObservableCollection<PortModel>();
+
+        // Why the last run failed, or null when it did not.
+        public string ErrorMessage { get; internal set; }
 
         protected NodeModel()
         {
@@ -39,6 +44,17 @@ namespace Dynamo.Graph.Nodes
         // Dynamo wires the ports up here; the stand-in already holds them in InPorts and OutPorts.
         protected void RegisterAllPorts()
         {
+        }
+
+        // A node that builds nothing gives null.
+        public virtual IEnumerable<AssociativeNode> BuildOutputAst(List<AssociativeNode> inputAstNodes)
+        {
+            return Enumerable.Empty<AssociativeNode>();
+        }
+
+        public IdentifierNode GetAstIdentifierForOutputIndex(int outputIndex)
+        {
+            return new IdentifierNode("out" + outputIndex);
         }
     }
 

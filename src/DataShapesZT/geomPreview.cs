@@ -3,6 +3,7 @@ using Dynamo.Controls;
 using Dynamo.Graph.Nodes;
 using Dynamo.Wpf;
 using Newtonsoft.Json;
+using ProtoCore.AST.AssociativeAST;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -108,6 +109,14 @@ namespace DataShapesZT.DataShapesZT
 
             RegisterAllPorts();
         }
+
+        public override IEnumerable<AssociativeNode> BuildOutputAst(List<AssociativeNode> inputAstNodes)
+        {
+            var geometryColor = AstFactory.BuildFunctionCall(
+                new Func<Autodesk.DesignScript.Geometry.Geometry, DSCore.Color, Modifiers.GeometryColor>(Modifiers.GeometryColor.ByGeometryColor),
+                new List<AssociativeNode> { inputAstNodes[0], ByArgbUINodeModel.BuildColor(SliderValue, rValue, gValue, bValue) });
+            return new[] { AstFactory.BuildAssignment(GetAstIdentifierForOutputIndex(0), geometryColor) };
+        }
     }
 
     [IsDesignScriptCompatible]
@@ -198,6 +207,24 @@ namespace DataShapesZT.DataShapesZT
             OutPorts.Add(new PortModel(PortType.Output, this, new PortData("Color", "Color")));
 
             RegisterAllPorts();
+        }
+
+        // A from the slider, R, G and B from the boxes. An empty box can't be parsed, so the node
+        // fails until the box is filled again.
+        internal static AssociativeNode BuildColor(double sliderValue, string rValue, string gValue, string bValue)
+        {
+            return AstFactory.BuildFunctionCall(new Func<int, int, int, int, DSCore.Color>(DSCore.Color.ByARGB), new List<AssociativeNode>
+            {
+                AstFactory.BuildIntNode(Convert.ToInt32(sliderValue)),
+                AstFactory.BuildIntNode(int.Parse(rValue)),
+                AstFactory.BuildIntNode(int.Parse(gValue)),
+                AstFactory.BuildIntNode(int.Parse(bValue))
+            });
+        }
+
+        public override IEnumerable<AssociativeNode> BuildOutputAst(List<AssociativeNode> inputAstNodes)
+        {
+            return new[] { AstFactory.BuildAssignment(GetAstIdentifierForOutputIndex(0), BuildColor(SliderValue, rValue, gValue, bValue)) };
         }
     }
 
