@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using Newtonsoft.Json;
 using ProtoCore.AST.AssociativeAST;
 
 namespace Dynamo.Graph.Nodes
@@ -75,9 +76,16 @@ namespace Dynamo.Graph.Nodes
     public class PortModel
     {
         public PortModel(PortType portType, NodeModel owner, PortData data)
+            : this(portType, data.Name)
+        {
+        }
+
+        // Used when a saved graph is opened: a port is saved as its type and name.
+        [JsonConstructor]
+        PortModel(PortType portType, string name)
         {
             PortType = portType;
-            Name = data.Name;
+            Name = name;
         }
 
         public PortType PortType { get; }

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Autodesk.DesignScript.Geometry;
 using DataShapesZT.DataShapesZT;
+using Dynamo.Engine;
 using Dynamo.Graph.Nodes;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace DataShapesZT.Tests
@@ -44,6 +47,22 @@ namespace DataShapesZT.Tests
             }
 
             Assert.Equal(new[] { "SliderValue", "Modified", "rValue", "Modified", "gValue", "Modified", "bValue", "Modified" }, raised);
+        }
+
+        [Fact]
+        public void ASavedNodeReopensWithItsValuesPortsAndOutput()
+        {
+            var settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
+            var node = new GeomPreviewNodeModel { SliderValue = 1, rValue = "2", gValue = "3", bValue = "4" };
+
+            var graph = JsonConvert.SerializeObject(new List<NodeModel> { node }, settings);
+            var reopened = (GeomPreviewNodeModel)JsonConvert.DeserializeObject<List<NodeModel>>(graph, settings).Single();
+
+            Assert.Equal(new object[] { 1.0, "2", "3", "4" }, new object[] { reopened.SliderValue, reopened.rValue, reopened.gValue, reopened.bValue });
+            Assert.Equal(Ports(node.InPorts), Ports(reopened.InPorts));
+            Assert.Equal(Ports(node.OutPorts), Ports(reopened.OutPorts));
+            var point = Point.ByCoordinates(1, 2, 3);
+            Assert.Equal(NodeRunner.Run(node, point).ToString(), NodeRunner.Run(reopened, point).ToString());
         }
     }
 }
