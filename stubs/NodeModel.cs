@@ -66,11 +66,9 @@ namespace Dynamo.Graph.Nodes
         public PortData(string name, string toolTip)
         {
             Name = name;
-            ToolTip = toolTip;
         }
 
         public string Name { get; }
-        public string ToolTip { get; }
     }
 
     public class PortModel
