@@ -331,19 +331,17 @@ namespace DataShapesZT.DataShapesZT
         {
 
             byte redColorvalue;
-            byte blueColorvalue;
             byte greenColorvalue;
-            // blueColorvalue holds the GREEN box and greenColorvalue the BLUE box. Empty text, or
-            // anything above 255 such as "256", fails to parse and leaves the preview as it was.
-            if (!byte.TryParse(RED.Text, out redColorvalue) || !byte.TryParse(GREEN.Text, out blueColorvalue) || !byte.TryParse(BLUE.Text, out greenColorvalue))
+            byte blueColorvalue;
+            // Empty text, or anything above 255 such as "256", fails to parse and leaves the
+            // preview as it was.
+            if (!byte.TryParse(RED.Text, out redColorvalue) || !byte.TryParse(GREEN.Text, out greenColorvalue) || !byte.TryParse(BLUE.Text, out blueColorvalue))
             {
                 return;
             }
 
             System.Windows.Media.SolidColorBrush prevBrush = new System.Windows.Media.SolidColorBrush();
-            // The arguments follow the box order red, GREEN box, BLUE box, so the preview matches
-            // what was typed.
-            prevBrush.Color = Color.FromRgb(redColorvalue, blueColorvalue, greenColorvalue);
+            prevBrush.Color = Color.FromRgb(redColorvalue, greenColorvalue, blueColorvalue);
             prev.Fill = prevBrush;
         }
 
@@ -452,19 +450,17 @@ namespace DataShapesZT.DataShapesZT
         {
 
             byte redColorvalue;
-            byte blueColorvalue;
             byte greenColorvalue;
-            // blueColorvalue holds the GREEN box and greenColorvalue the BLUE box. Empty text, or
-            // anything above 255 such as "256", fails to parse and leaves the preview as it was.
-            if (!byte.TryParse(RED.Text, out redColorvalue) || !byte.TryParse(GREEN.Text, out blueColorvalue) || !byte.TryParse(BLUE.Text, out greenColorvalue))
+            byte blueColorvalue;
+            // Empty text, or anything above 255 such as "256", fails to parse and leaves the
+            // preview as it was.
+            if (!byte.TryParse(RED.Text, out redColorvalue) || !byte.TryParse(GREEN.Text, out greenColorvalue) || !byte.TryParse(BLUE.Text, out blueColorvalue))
             {
                 return;
             }
 
             System.Windows.Media.SolidColorBrush prevBrush = new System.Windows.Media.SolidColorBrush();
-            // The arguments follow the box order red, GREEN box, BLUE box, so the preview matches
-            // what was typed.
-            prevBrush.Color = Color.FromRgb(redColorvalue, blueColorvalue, greenColorvalue);
+            prevBrush.Color = Color.FromRgb(redColorvalue, greenColorvalue, blueColorvalue);
             prev.Fill = prevBrush;
         }
 
