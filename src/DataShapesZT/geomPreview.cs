@@ -302,7 +302,6 @@ namespace DataShapesZT.DataShapesZT
         {
             // Reads the screen, not the image source, so the result is whatever is drawn at that
             // point after the Fill stretch, scaling and any overlapping window.
-            System.Windows.Controls.Image chromo = sender as System.Windows.Controls.Image;
             // The position relative to this control is converted to screen coordinates because
             // CopyFromScreen works in screen space.
             Point pointMouse = Mouse.GetPosition(this);
@@ -427,7 +426,6 @@ namespace DataShapesZT.DataShapesZT
         [IsVisibleInDynamoLibrary(false)]
         private void getPixelColor(object sender, MouseEventArgs e)
         {
-            System.Windows.Controls.Image chromo = sender as System.Windows.Controls.Image;
             Point pointMouse = Mouse.GetPosition(this);
             Point pointToWindow = this.PointToScreen(pointMouse);
 
