@@ -47,7 +47,7 @@ namespace Dynamo.Graph.Nodes
         {
         }
 
-        // A node that builds nothing gives null.
+        // A node that builds nothing has no output, so a run of it gives null.
         public virtual IEnumerable<AssociativeNode> BuildOutputAst(List<AssociativeNode> inputAstNodes)
         {
             return Enumerable.Empty<AssociativeNode>();
